@@ -211,7 +211,7 @@ namespace UnityEngine
 			Triggers();
 			Send("Update", 2, 2);
 			foreach (Routine r in routines.ToList())
-				if (r.frame < Time.frameCount && Time.time >= r.until && scene.Contains(r.owner.gameObject))
+				if (r.frame < Time.frameCount && Time.time >= r.until)
 					Step(r);
 			scene.RemoveAll(destroyed.Contains);
 			destroyed.Clear();
