@@ -73,6 +73,11 @@ public class JogoTests
 		Faz("1.6");
 		Assert.Null(Clone("Sombra"));
 		Assert.Equal(new Vector3(-1, -1, 0), mensagem.transform.position);
+		GridGenScript grid = boss.GetComponent<GridGenScript>();
+		for (float x = -1.5f; x <= 1.5f; x += 0.5f)
+			for (float y = -1.5f; y <= 1; y += 0.5f)
+				grid.RemovePos(new Vector3(x, y, 0)); // como as mesas fazem
+		Assert.NotNull(Cai(0, 0)); // com a grade cheia o chefe segue atirando
 	}
 
 	[Fact]

@@ -40,6 +40,9 @@ public class GridGenScript : MonoBehaviour
 
 	public Vector3 DefinePosicao()
 	{
+		if (slots.Count == 0) // grade cheia de mesas: qualquer posição
+			return new Vector3(posX[Random.Range(0, posX.Count)], posY[Random.Range(0, posY.Count)], 0);
+
 		Vector3 pos = slots[Random.Range(0, slots.Count)];
 		
 		return pos;
